@@ -59,6 +59,14 @@ namespace O365ApiTest.Tests
             Assert.Equal(first, StoredToken());
         }
 
+        [Fact]
+        public void ReviewDatesShowEachItemWithTheSignInToken()
+        {
+            string[] lines = Launch();
+            Assert.Equal(new[] { "5/3 - Audit", "12/11 - Budget" }, lines);
+            Assert.Equal("Bearer " + StoredToken(), SharePointSite.LastAuthorization);
+        }
+
         /// <summary>
         /// Standard input whose line comes once the condition holds, or after ten seconds.
         /// </summary>
