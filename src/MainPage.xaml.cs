@@ -6,6 +6,7 @@ using System.IO;
 using System.Net;
 using System.Threading.Tasks;
 using Windows.Storage;
+using Windows.UI.Popups;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 
@@ -40,7 +41,15 @@ namespace O365ApiTest
             Uri responseUri = null;
             string body = String.Empty;
 
-            response = (HttpWebResponse)(await request.GetResponseAsync());
+            try
+            {
+                response = (HttpWebResponse)(await request.GetResponseAsync());
+            }
+            catch (WebException ex)
+            {
+                await new MessageDialog(ex.Message).ShowAsync();
+                return;
+            }
             status = (int)response.StatusCode + " - " + response.StatusDescription;
             webstream = response.GetResponseStream();
             responseUri = response.ResponseUri;
@@ -75,7 +84,10 @@ namespace O365ApiTest
         {
             string token = await GetAccessToken();
 
-            ReadReviewDates();
+            if (token != null)
+            {
+                ReadReviewDates();
+            }
         }
 
         /// <summary>

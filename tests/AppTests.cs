@@ -23,14 +23,15 @@ namespace O365ApiTest.Tests
         }
 
         /// <summary>
-        /// Launches the app against the test site and closes it once the list view has shown both items.
+        /// Launches the app against the site (the test site by default) and closes it once the screen has
+        /// shown that many lines.
         /// </summary>
-        private static string[] Launch()
+        private static string[] Launch(string site = null, int lines = 2)
         {
             StringWriter screen = new StringWriter();
             Console.SetOut(screen);
-            Console.SetIn(new InputAfter(() => screen.ToString().Split('\n').Length > 2));
-            Application.Start((p) => new App().Resources["ida:SiteUrl"] = Site);
+            Console.SetIn(new InputAfter(() => screen.ToString().Split('\n').Length > lines));
+            Application.Start((p) => new App().Resources["ida:SiteUrl"] = site ?? Site);
             return screen.ToString().Trim().Split(Environment.NewLine);
         }
 
@@ -60,11 +61,26 @@ namespace O365ApiTest.Tests
         }
 
         [Fact]
+        public void CancelledSignInRequestsNoList()
+        {
+            AuthenticationContext.UserCancels = true;
+            string[] lines = Launch(Site + "cancelled/", 1);
+            AuthenticationContext.UserCancels = false;
+            Assert.Equal(new[] { "" }, lines);
+        }
+
+        [Fact]
         public void ReviewDatesShowEachItemWithTheSignInToken()
         {
             string[] lines = Launch();
             Assert.Equal(new[] { "5/3 - Audit", "12/11 - Budget" }, lines);
             Assert.Equal("Bearer " + StoredToken(), SharePointSite.LastAuthorization);
+        }
+
+        [Fact]
+        public void ReviewDatesShowTheErrorWhenTheSiteIsDown()
+        {
+            Assert.Contains("Connection refused", Assert.Single(Launch("http://localhost:1/", 1)));
         }
 
         /// <summary>

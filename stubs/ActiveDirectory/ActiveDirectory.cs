@@ -1,6 +1,7 @@
 // Stand-in for the sign-in library, whose served versions lack this API and whose directory service
 // can't be reached here. The silent call fails until the interactive call has signed in for that
-// resource and client id during this run; the interactive call signs in without asking.
+// resource and client id during this run; the interactive call signs in without asking, unless a
+// test has set UserCancels.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -24,6 +25,8 @@ namespace Microsoft.IdentityModel.Clients.ActiveDirectory
     {
         private static readonly Dictionary<string, string> SignedIn = new Dictionary<string, string>();
 
+        public static bool UserCancels { get; set; }
+
         public AuthenticationContext(string authority)
         {
         }
@@ -36,6 +39,10 @@ namespace Microsoft.IdentityModel.Clients.ActiveDirectory
 
         public Task<AuthenticationResult> AcquireTokenAsync(string resource, string clientId, Uri redirectUri)
         {
+            if (UserCancels)
+            {
+                return Result(AuthenticationStatus.ClientError, null);
+            }
             string token = Guid.NewGuid().ToString("N");
             SignedIn[resource + " " + clientId] = token;
             return Result(AuthenticationStatus.Success, token);

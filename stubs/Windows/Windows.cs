@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using Windows.ApplicationModel;
 using Windows.ApplicationModel.Activation;
@@ -153,6 +154,25 @@ namespace Windows.UI.Xaml.Controls
                     Console.WriteLine(DisplayMemberPath == null ? item : item.GetType().GetProperty(DisplayMemberPath).GetValue(item));
                 }
             }
+        }
+    }
+}
+
+namespace Windows.UI.Popups
+{
+    public class MessageDialog
+    {
+        private readonly string _content;
+
+        public MessageDialog(string content)
+        {
+            _content = content;
+        }
+
+        public Task ShowAsync()
+        {
+            Console.WriteLine(_content);
+            return Task.CompletedTask;
         }
     }
 }
