@@ -64,6 +64,7 @@ namespace O365ApiTest.Tests
         public void CancelledSignInRequestsNoList()
         {
             AuthenticationContext.UserCancels = true;
+            // A resource that no earlier launch signed in to, so the silent call fails too.
             string[] lines = Launch(Site + "cancelled/", 1);
             AuthenticationContext.UserCancels = false;
             Assert.Equal(new[] { "" }, lines);
