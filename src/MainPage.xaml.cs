@@ -97,7 +97,7 @@ namespace O365ApiTest
         private async Task<string> GetAccessToken()
         {
             // The site URL is the resource the token is requested for.
-            string authority = Application.Current.Resources["ida:SiteUrl"].ToString();
+            string resource = Application.Current.Resources["ida:SiteUrl"].ToString();
             string clientId = Application.Current.Resources["ida:ClientID"].ToString();
             string aadInstance = Application.Current.Resources["ida:AADInstance"].ToString();
             string authorizationUri = Application.Current.Resources["ida:AuthorizationUri"].ToString() + "/Common";
@@ -106,12 +106,12 @@ namespace O365ApiTest
             App current = (O365ApiTest.App)Application.Current;
 
             AuthenticationResult authenticationResult = 
-                await authenticationContext.AcquireTokenSilentAsync(authority, clientId);
+                await authenticationContext.AcquireTokenSilentAsync(resource, clientId);
 
             if (authenticationResult.Status != AuthenticationStatus.Success)
             {
                 authenticationResult = 
-                    await authenticationContext.AcquireTokenAsync(authority, clientId, current.CallBackUri);
+                    await authenticationContext.AcquireTokenAsync(resource, clientId, current.CallBackUri);
             }
 
             if (authenticationResult.Status == AuthenticationStatus.Success)
