@@ -103,7 +103,7 @@ namespace O365ApiTest
             string authorizationUri = Application.Current.Resources["ida:AuthorizationUri"].ToString() + "/Common";
 
             AuthenticationContext authenticationContext = new AuthenticationContext(authorizationUri);
-            App current = (O365ApiTest.App)Application.Current;
+            App current = (App)Application.Current;
 
             AuthenticationResult authenticationResult = 
                 await authenticationContext.AcquireTokenSilentAsync(resource, clientId);
